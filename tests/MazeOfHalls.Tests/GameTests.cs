@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the game through the host's scenes and commands, and reads what the game shows.
-public class GameTests
+public partial class GameTests
 {
 	static GameObject Player { get { return GameObject.FindGameObjectWithTag("Player"); } }
 	static GameManager Manager { get { return Get<GameManager>(GameObject.Find("GameManager")); } }
