@@ -27,7 +27,6 @@ public static class Host
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Func<int, float> f = i => float.Parse(w[i], CultureInfo.InvariantCulture);
-		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		try
 		{
 			switch (w.Length == 0 ? "" : w[0])
@@ -45,10 +44,10 @@ public static class Host
 					Engine.Frame(FrameTime);
 					return;
 				case "move":
-					((CharacterController)player.GetComponent(typeof(CharacterController))).Move(new Vector3(f(1), 0, f(2)));
+					((CharacterController)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CharacterController))).Move(new Vector3(f(1), 0, f(2)));
 					return;
 				case "look":
-					player.transform.LookAt(new Vector3(f(1), f(2), f(3)));
+					GameObject.FindGameObjectWithTag("Player").transform.LookAt(new Vector3(f(1), f(2), f(3)));
 					return;
 				case "show":
 					Show();
