@@ -192,12 +192,13 @@ namespace UnityEngine
 		static void Collide()
 		{
 			List<Collider> all = Colliders();
+			List<bool> scripted = all.ConvertAll(c => c.gameObject.components.Exists(s => s is MonoBehaviour));
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (!a.gameObject.components.Exists(c => c is MonoBehaviour) && !b.gameObject.components.Exists(c => c is MonoBehaviour))
+					if (!scripted[i] && !scripted[j])
 						continue;
 					if (!a.Overlaps(a.transform.position, b))
 						continue;
