@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour {
 			{
 				paused = false;
 				Screen.showCursor = false;	
+				Time.timeScale = 1.0f;
 			}
 			
 		}else{
@@ -50,6 +51,7 @@ public class GameManager : MonoBehaviour {
 			{
 				paused = true;
 				Screen.showCursor = true;	
+				Time.timeScale = 0.0f; //stop the time, so spawns, item timers and the lantern wait
 			}
 			
 		}
@@ -157,10 +159,17 @@ public class GameManager : MonoBehaviour {
 				{
 					paused = false;
 					Screen.showCursor = false;
+					Time.timeScale = 1.0f;
 					
 				}
 			
 		}
+	}
+	
+	//a level loaded while paused gets its time back
+	void OnDestroy()
+	{
+		Time.timeScale = 1.0f;
 	}
 	
 	public void Caught()

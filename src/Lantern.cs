@@ -77,6 +77,7 @@ public class Lantern : MonoBehaviour {
 						
 						
 							//Than we search in the path list "sThePath" for the neighbor waypoint  
+							nextWP = null;
 							foreach(WayPoint wp in MazeGenerator.sThePath)
 							{
 								if(wp.myPosition == currWP.neighbors[whichWay].myPosition)
@@ -89,6 +90,10 @@ public class Lantern : MonoBehaviour {
 								}
 							
 							}
+							
+							//a neighbor that is not in the path has no way on, so pick again in the next frame
+							if(nextWP == null)
+								break;
 						
 						//initialize the rotation time 
 						currRotTime = 0.0f;

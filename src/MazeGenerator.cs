@@ -85,7 +85,7 @@ public class MazeGenerator : MonoBehaviour {
 			{
 				if(pos != dude)
 				{
-					if(Vector3.Distance(pos,dude) <= 8.0f && !Physics.Raycast(pos,Vector3.Normalize(dude - pos),8.0f))
+					if(Vector3.Distance(pos,dude) <= 8.0f && !Physics.Raycast(pos,Vector3.Normalize(dude - pos),Vector3.Distance(pos,dude)))
 					{
 						
 						

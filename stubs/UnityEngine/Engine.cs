@@ -54,6 +54,7 @@ namespace UnityEngine
 	{
 		public static float deltaTime;
 		public static float time;
+		public static float timeScale = 1;
 	}
 
 	public static class Input
@@ -140,6 +141,8 @@ namespace UnityEngine
 		// the whole scene is replaced through the host's builder for that level
 		public static void Load(string level)
 		{
+			foreach (GameObject go in Live())
+				Send(go, "OnDestroy");
 			objects.Clear();
 			touching.Clear();
 			pendingLevel = null;
@@ -166,8 +169,8 @@ namespace UnityEngine
 
 		public static void Frame(float dt)
 		{
-			Time.deltaTime = dt;
-			Time.time += dt;
+			Time.deltaTime = dt * Time.timeScale;
+			Time.time += Time.deltaTime;
 			foreach (GameObject go in Live())
 				foreach (Component c in go.components.ToArray())
 					if (c is MonoBehaviour && !((MonoBehaviour)c).started)

@@ -80,18 +80,19 @@ public partial class GameTests
 			Assert.Equal(0.8f, p.y);
 		}
 		List<Vector3> walls = Engine.Live().Where(g => g.tag == "wall").Select(g => g.transform.position).ToList();
-		Assert.NotEmpty(MazeGenerator.sThePath);
+		Func<Vector3, Vector3, bool> crossesAWall = (a, b) => walls.Any(w => (a.z - w.z) * (b.z - w.z) < 0 && Math.Abs(a.x + (b.x - a.x) * (w.z - a.z) / (b.z - a.z) - w.x) < 5);
+		List<Vector3> points = MazeGenerator.sThePath.Select(wp => wp.myPosition).ToList();
+		Assert.NotEmpty(points);
 		foreach (WayPoint wp in MazeGenerator.sThePath)
 		{
 			Vector3 a = wp.myPosition;
 			Assert.True(a.y == 1.5f && Math.Abs(a.x) % 5 == 2.5f && Math.Abs(a.z) % 5 == 2.5f, "waypoint at " + a);
 			Assert.NotEmpty(wp.neighbors);
 			foreach (Vector3 b in wp.neighbors.Select(n => n.myPosition))
-			{
-				Assert.True(Vector3.Distance(a, b) <= 8);
-				foreach (Vector3 w in walls)
-					Assert.False((a.z - w.z) * (b.z - w.z) < 0 && Math.Abs(a.x + (b.x - a.x) * (w.z - a.z) / (b.z - a.z) - w.x) < 5, a + " to " + b + " crosses the wall at " + w);
-			}
+				Assert.True(Vector3.Distance(a, b) <= 8 && !crossesAWall(a, b), a + " to " + b);
+			// a wall beyond a neighbour drops no link; only the player's body, which stands on a waypoint, blocks the rays into it
+			foreach (Vector3 b in points.Where(b => Vector3.Distance(a, b) == 5 && Vector3.Distance(b, Player.transform.position) > 1 && !crossesAWall(a, b)))
+				Assert.True(wp.neighbors.Any(n => n.myPosition == b), a + " misses " + b);
 		}
 	}
 
@@ -118,8 +119,16 @@ public partial class GameTests
 		Do("click 450 120");
 		Assert.Equal(0.225f, RenderSettings.ambientLight.g, 3);
 		Assert.True(Drew("Brightness: 22"));
+		// paused, nothing spawns and the lantern stands still; Back sets it going again
+		List<GameObject> before = Engine.Live();
+		Transform lantern = GameObject.Find("Lantern").transform;
+		Vector3 at = lantern.position;
+		Do("wait 10.1");
+		Assert.True(Engine.Live().SequenceEqual(before) && lantern.position == at);
 		Do("click 400 470", "wait 0.02");
 		Assert.False(Screen.showCursor || Drew("Back"));
+		Do("wait 1.5");
+		Assert.NotEqual(at, lantern.position);
 		Do("key Escape", "key Escape");
 		Assert.False(Screen.showCursor || Drew("Back"));
 	}
@@ -198,8 +207,11 @@ public partial class GameTests
 			Shoot(new Vector3(2.5f, 1, 4.5f));
 		}
 		Assert.True(Drew("sword1") && Drew("sword2") && Drew("sword3"));
+		Do("key Escape");
 		Shoot(chest);
 		Assert.Equal("Victory", Level);
+		Do("wait 3.1");
+		Assert.Equal("Menu", Level);
 	}
 
 	[Fact]
