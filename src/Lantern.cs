@@ -22,7 +22,7 @@ public class Lantern : MonoBehaviour {
 	
 	Quaternion currRot,nextRot; //for the rotation of the body
 	float currRotTime = 0.0f; //rotationtime
-	float maxRotTIme = 1.0f; //one second
+	float maxRotTime = 1.0f; //one second
 	
 	GameObject player; //get the player, to get his position
 	float caughtTime = 0.0f;
@@ -124,11 +124,11 @@ public class Lantern : MonoBehaviour {
 				currRotTime += Time.deltaTime;
 				
 				//If the time for rotating has finished means maxRotTime (1 second)
-				if(currRotTime >= maxRotTIme)
+				if(currRotTime >= maxRotTime)
 				{
 					
 					//Stop rotating, put the rotation value to 1 second
-					currRotTime = maxRotTIme;
+					currRotTime = maxRotTime;
 					
 					//and get ready for moving towards the way point
 					lState = LanternState.PATROL_MOVING;
