@@ -40,7 +40,7 @@ public class MazeGenerator : MonoBehaviour {
 			{
 				x *= -1;
 			}
-			Instantiate(swords[i], new Vector3(x*10+2.5f,0.8f,y*10+2.5f), swords[i].transform.rotation);
+			Instantiate(swords[i], new Vector3(x*tileSize+2.5f,0.8f,y*tileSize+2.5f), swords[i].transform.rotation);
 		}
 					
 				
