@@ -156,7 +156,7 @@ public class Spider : MonoBehaviour {
 				if(distance > 15.0f)
 				{
 					state = SpiderState.IDLE; //Go back to the state IDLE
-					elapsed = 2.0f; //Reset the time counter
+					elapsed = maxTime; //Reset the time counter
 				}
 				
 				break;
