@@ -61,8 +61,7 @@ public class Spider : MonoBehaviour {
 					this.animation.Play("awareness");
 					
 					//this is to turn it only on the x axis, not the y and z axis so it won't wink/tilt depending on the player height
-					Vector3 desPos = player.transform.position; 
-					Vector3 orPos = new Vector3(desPos.x,this.transform.position.y,player.transform.position.z);
+					Vector3 orPos = new Vector3(player.transform.position.x,this.transform.position.y,player.transform.position.z);
 					this.transform.LookAt(orPos);
 					
 				}else if(distance <= 10.0f) //close range
@@ -80,8 +79,7 @@ public class Spider : MonoBehaviour {
 				//Turn the character towards the player
 				
 				//this is to turn it only on the x axis, not the y and z axis so it won't wink/tilt depending on the player height
-				Vector3 desPos2 = player.transform.position; 
-				Vector3 orPos2 = new Vector3(desPos2.x,this.transform.position.y,player.transform.position.z);
+				Vector3 orPos2 = new Vector3(player.transform.position.x,this.transform.position.y,player.transform.position.z);
 				this.transform.LookAt(orPos2);
 				
 				//check if the animation is playing, if yes, don't do anything, otherwise
@@ -124,8 +122,7 @@ public class Spider : MonoBehaviour {
 				//Turn the character towards the player
 				
 				//this is to turn it only on the x axis, not the y and z axis so it won't wink/tilt depending on the player height
-				Vector3 desPos3 = player.transform.position; 
-				Vector3 orPos3 = new Vector3(desPos3.x,this.transform.position.y,player.transform.position.z);
+				Vector3 orPos3 = new Vector3(player.transform.position.x,this.transform.position.y,player.transform.position.z);
 				this.transform.LookAt(orPos3);
 				
 				//check if the animation is playing, if yes, don't do anything, otherwise
