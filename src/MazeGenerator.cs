@@ -57,9 +57,9 @@ public class MazeGenerator : MonoBehaviour {
 				
 				Vector3 pos = new Vector3(x*tileSize,0,y*tileSize); //general position of every tile regardless to the tile
 				
-				int temp = UnityEngine.Random.Range(0,Tiles.Length);//get a random integer to pick a tile among various
+				int tileIndex = UnityEngine.Random.Range(0,Tiles.Length);//get a random integer to pick a tile among various
 				//(it changes from 0 to x, where x is the total number of different tiles)
-				Instantiate(Tiles[temp], pos, Tiles[temp].transform.rotation); //instantiate the tile in the specified position with the same rotation as the tiles already have
+				Instantiate(Tiles[tileIndex], pos, Tiles[tileIndex].transform.rotation); //instantiate the tile in the specified position with the same rotation as the tiles already have
 				
 				
 				
@@ -81,15 +81,15 @@ public class MazeGenerator : MonoBehaviour {
 			//the idea is just to add neighbors in the pos list
 			WayPoint wp = new WayPoint(pos);
 			
-			foreach(Vector3 dude in positions)
+			foreach(Vector3 otherPos in positions)
 			{
-				if(pos != dude)
+				if(pos != otherPos)
 				{
-					if(Vector3.Distance(pos,dude) <= 8.0f && !Physics.Raycast(pos,Vector3.Normalize(dude - pos),Vector3.Distance(pos,dude)))
+					if(Vector3.Distance(pos,otherPos) <= 8.0f && !Physics.Raycast(pos,Vector3.Normalize(otherPos - pos),Vector3.Distance(pos,otherPos)))
 					{
 						
 						
-						wp.AddNeighbor(new WayPoint(dude));
+						wp.AddNeighbor(new WayPoint(otherPos));
 				
 					}
 					
