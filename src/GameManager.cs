@@ -95,13 +95,13 @@ public class GameManager : MonoBehaviour {
 		float sign_x = 2.5f;
 		float sign_y = 2.5f;
 		
-		int ss = Random.Range(1,9);
+		int whichSigns = Random.Range(1,9);
 		//we randomize the sign (it could be -2.5 or +2.5)
-		if(ss > 2 && ss <= 4)
+		if(whichSigns > 2 && whichSigns <= 4)
 		{
 			sign_x *= -1;
 			sign_y *= -1;
-		}else if(ss > 4 && ss <= 6)
+		}else if(whichSigns > 4 && whichSigns <= 6)
 		{
 			sign_y *= -1;
 		}else
